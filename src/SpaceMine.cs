@@ -94,6 +94,8 @@ public class SpaceMine : MonoBehaviour
 					// The mine steps a quarter unit toward the ship each trigger tick until it is
 					// within 1 unit.
 					transform.position = transform.position - (moveDirection / 4);
+				} else {
+					BlowUp(pShip);
 				}
 				break;
 			case 1:
@@ -114,6 +116,8 @@ public class SpaceMine : MonoBehaviour
 					// Suck in
 					Vector3 chaseDirection = (transform.position - pShip.transform.position).normalized;
 					transform.position = transform.position - (chaseDirection / 4);
+				} else {
+					BlowUp(pShip);
 				}
 				break;
 			case 3:	
@@ -147,6 +151,8 @@ public class SpaceMine : MonoBehaviour
 				// inOrbit becomes 3 before BlowMe is called, so later trigger ticks fall into the
 				// idle case.
 				GameCore.inOrbit = 3;
+				// BlowMe hides the well the ship is parented to, so the ship is freed first.
+				pShip.transform.parent = null;
 			
 				GravitySuicide script = null;
 				// The GravitySuicide component is looked up on the parent of the orbit centre.
