@@ -38,9 +38,12 @@ static class Play
 	// Runs frames until done, at most max of them; tells whether it got there.
 	public static bool Until(Func<bool> done, int max = 300)
 	{
-		for (int i = 0; i < max && !done(); i++)
+		for (int i = 0; !done(); i++) {
+			if (i == max)
+				return false;
 			Engine.Frame();
-		return done();
+		}
+		return true;
 	}
 
 	// The game scene once its first planets are placed, with them put back in the pools and junk
@@ -64,6 +67,15 @@ static class Play
 		return ship;
 	}
 
+	// A launched ship caught by a planet taken from the pool, 25 above it; gives the planet.
+	public static GameObject Orbiting(string pool = "moonPool")
+	{
+		GameObject ship = Launched();
+		GameObject planet = Put(pool, Above(ship, 25));
+		Assert.True(Until(() => GameCore.inOrbit == 1));
+		return planet;
+	}
+
 	public static GameObject[] Copies(string pool) =>
 		((GameObject)typeof(ObjectPool).GetField(pool).GetValue(GameObject.FindWithTag("ObjectPool").GetComponent<ObjectPool>())).GetComponent<ObjectPoolS>().objPool;
 
@@ -77,6 +89,8 @@ static class Play
 	}
 
 	public static T In<T>(GameObject g) where T : Component => (T)g.GetComponentInChildren(typeof(T));
+
+	public static int Effects() => GameObject.FindGameObjectsWithTag("Effect").Length;
 
 	public static Vector3 Above(GameObject g, float y) => g.transform.position + new Vector3(0, y, 0);
 }

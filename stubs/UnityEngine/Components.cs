@@ -73,7 +73,7 @@ namespace UnityEngine
 	{
 		public float normalizedTime;
 		public float speed = 1;
-		public bool playing;
+		internal bool playing;
 		// The clips here are one second long, so this is the same value as speed.
 		public float normalizedSpeed { get => speed; set => speed = value; }
 	}
