@@ -96,8 +96,7 @@ namespace UnityEngine
 		// Awake once when an object first runs, then Start before its first step.
 		static void Pending()
 		{
-			foreach (GameObject g in objects.ToList())
-				Wake(g);
+			Awaken(objects.ToList());
 			foreach (MonoBehaviour b in Scripts(objects.ToList()))
 				if (b.gameObject.running && b.enabled && !b.started) {
 					b.started = true;
@@ -105,9 +104,11 @@ namespace UnityEngine
 				}
 		}
 
-		internal static void Wake(GameObject root)
+		internal static void Wake(GameObject root) => Awaken(root.Tree());
+
+		static void Awaken(IEnumerable<GameObject> from)
 		{
-			foreach (MonoBehaviour b in Scripts(root.Tree()))
+			foreach (MonoBehaviour b in Scripts(from))
 				if (!b.awoken && b.gameObject.running) {
 					b.awoken = true;
 					Call(b, "Awake");
