@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 
 // The engine's host part: the loading scene and the game scene, built in code with each object
-// named and tagged as the scripts look it up. Pool prefabs are inactive objects, as prefabs are not
+// named and tagged as the scripts look it up. Pool prefabs are inactive trees, as prefabs are not
 // in a Unity scene.
 public static class Scenes
 {
@@ -22,7 +22,8 @@ public static class Scenes
 	{
 		GameObject player = Make("GameCore", null, "Player", 70, 0);
 		GameCore core = player.AddComponent<GameCore>();
-		player.AddComponent<Rigidbody>().mass = 0.01f;
+		// Mass 1, and no gravity until GameCore turns it on in flight.
+		player.AddComponent<Rigidbody>().useGravity = false;
 		Sphere(player, 0.5f, false);
 		player.AddComponent<AudioSource>();
 		player.AddComponent<Renderer>();
@@ -30,6 +31,7 @@ public static class Scenes
 		core.chinkSound = Clip("Chink");
 		core.planetDistance = 15;
 		core.junkDelay = 2;
+		core.forwardVelocity = 1000;
 		core.exitVectorObj = Make("ExitVector", player);
 		core.exitVectorObj.active = false;
 		ship = player.transform;
@@ -80,7 +82,8 @@ public static class Scenes
 		ObjectPools();
 	}
 
-	// Each pool holds three references to an inactive prefab, which ObjectPoolS copies at Awake.
+	// Each pool holds three references to a prefab made inactive with its children, which
+	// ObjectPoolS copies at Awake.
 	static void ObjectPools()
 	{
 		GameObject root = Make("ObjectPool", null, "ObjectPool");
@@ -89,6 +92,7 @@ public static class Scenes
 		ParticleEmitter fx = effect.AddComponent<ParticleEmitter>();
 		GameObject Pool(GameObject prefab)
 		{
+			prefab.SetActiveRecursively(false);
 			GameObject pool = Make(prefab.name + "Pool", root);
 			pool.AddComponent<ObjectPoolS>().objPool = new[] { prefab, prefab, prefab };
 			return pool;

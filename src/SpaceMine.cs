@@ -151,8 +151,6 @@ public class SpaceMine : MonoBehaviour
 				// inOrbit becomes 3 before BlowMe is called, so later trigger ticks fall into the
 				// idle case.
 				GameCore.inOrbit = 3;
-				// BlowMe hides the well the ship is parented to, so the ship is freed first.
-				pShip.transform.parent = null;
 			
 				GravitySuicide script = null;
 				// The GravitySuicide component is looked up on the parent of the orbit centre.

@@ -12,17 +12,21 @@ public class FlightTests
 		GameCore.rescueScore = 4;
 		GameCore.holeSpeed = 0.2f;
 		GameCore.diffSet = 4;
+		Rigidbody body = ship.GetComponent<Rigidbody>();
+		float before = body.velocity.y;
 		ship.SendMessage("startGame");
 		Transform camera = Camera.main.transform;
 		Assert.Equal(Scenes.blackHole.position.y + 30, camera.position.y, 3);
 		Assert.Equal(camera.position.y + 30, ship.transform.position.y, 3);
 		Assert.Equal(0, ship.transform.position.z);
 		Assert.True(ship.transform.up == Vector3.up);
-		Assert.True(ship.GetComponent<Rigidbody>().velocity.y > 40);
 		Assert.Equal(ship.transform.position.y, GameCore.scoreStart);
 		Assert.Equal((0f, 0, 0.05f, 1, 3, 1), (GameCore.score, GameCore.rescueScore, GameCore.holeSpeed, GameCore.diffSet, GameCore.gameState, GameCore.isStarting));
 		b arrows = GameObject.Find("Arrows").GetComponent<b>();
-		Frames(30);
+		// The launch force moves the ship at the next physics step: 1000 x 0.02 s at mass 1.
+		Frames(2);
+		Assert.InRange(body.velocity.y - before, 19, 20);
+		Frames(28);
 		Assert.InRange(arrows.arrows.transform.localPosition.y, -0.6f, -0.4f);
 		Assert.InRange(arrows.runMat.GetColor("_TintColor").a, 0.12f, 0.18f);
 		Assert.True(Until(() => GameCore.isStarting == 0, 100));
@@ -84,7 +88,7 @@ public class FlightTests
 		Frames(2);
 		Assert.Null(ship.transform.parent);
 		Vector3 velocity = ship.GetComponent<Rigidbody>().velocity;
-		Assert.Equal(25, velocity.magnitude, 2);
+		Assert.Equal(20, velocity.magnitude, 2);
 		Assert.True(velocity.normalized == ship.transform.up);
 		Assert.True(Until(() => GameCore.inOrbit == 0, 20));
 		Assert.True(Vector3.Distance(ship.transform.position, moon.transform.position) >= GameCore.exitDistance);

@@ -60,6 +60,7 @@ public class HazardTests
 		GameCore.inOrbit = 2;
 		GameCore.orbitCenter = ringObject;
 		Assert.True(Until(() => GameCore.inOrbit == 0, 10));
+		Frames(3);
 		Assert.True(body.velocity.x > 20);
 		Assert.True(Until(() => ring.haloPart.emitted == 1, 70));
 		Frames(10);
@@ -113,7 +114,8 @@ public class HazardTests
 		SpaceMine mine = Put("minePool", Above(ship, 6)).GetComponent<SpaceMine>();
 		Assert.True(Until(() => !mine.targetObj.active, 30));
 		Assert.Equal(1, mine.explodParticle.emitted);
-		Assert.True(Body().velocity.y < -100);
+		Frames(2);
+		Assert.InRange(Body().velocity.y, -31, -29);
 		Assert.Equal(0, GameCore.inOrbit);
 		Body().velocity = Vector3.zero;
 		ship.transform.position = mine.transform.position;

@@ -17,8 +17,10 @@ namespace UnityEngine
 		public bool useGravity = true;
 		// Radians per second.
 		public Vector3 angularVelocity;
+		// Applied and cleared by the next physics step.
+		internal Vector3 force;
 
-		public void AddForce(Vector3 force) => velocity += force / mass * Time.fixedDeltaTime;
+		public void AddForce(Vector3 force) => this.force += force;
 		public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
 		public void AddRelativeTorque(Vector3 torque) => angularVelocity += transform.rotation * torque / mass * Time.fixedDeltaTime;
 	}

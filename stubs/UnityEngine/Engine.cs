@@ -183,12 +183,14 @@ namespace UnityEngine
 		static bool Ready(Routine r) =>
 			r.waitFor is WaitForSeconds ? Time.now >= r.until - 1e-6 : !(r.waitFor is AsyncOperation a) || a.isDone;
 
-		// Each fixed step after FixedUpdate: rigidbodies fall and move, then overlapping sphere
-		// colliders give the trigger and collision messages.
+		// Each fixed step after FixedUpdate: rigidbodies take their forces, fall and move, then
+		// overlapping sphere colliders give the trigger and collision messages.
 		static void PhysicsStep()
 		{
 			float dt = Time.fixedDeltaTime;
 			foreach (Rigidbody body in Running().SelectMany(g => g.components.OfType<Rigidbody>())) {
+				body.velocity += body.force / body.mass * dt;
+				body.force = Vector3.zero;
 				if (body.useGravity)
 					body.velocity += Physics.gravity * dt;
 				body.transform.position += body.velocity * dt;

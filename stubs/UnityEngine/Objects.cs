@@ -81,8 +81,9 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		// An object runs (gets messages) while it and all its parents are active.
-		internal bool running => self && (transform.parent == null || transform.parent.gameObject.running);
+		// An object runs (gets messages) while its own active flag is set, as in Unity 3.x: an
+		// inactive parent leaves its children running.
+		internal bool running => self;
 
 		public bool active
 		{
@@ -209,7 +210,6 @@ namespace UnityEngine
 				position = p;
 				rotation = r;
 				ownScale = value == null ? s : Vector3.Divide(s, value.lossyScale);
-				Engine.Wake(gameObject);
 			}
 		}
 
