@@ -553,8 +553,9 @@ public class GameCore : MonoBehaviour {
 					}
 		
 					
-					// Leaving |x| > 16 ends the run through OutOfBounds.
-					if(Mathf.Abs(transform.position.x) > 16) {
+					// Leaving |x| > 16 ends the run through OutOfBounds, unless the fall above
+					// has already ended it and moved the ship aside.
+					if(gameState == 3 && Mathf.Abs(transform.position.x) > 16) {
 						OutOfBounds();
 					}
 				
@@ -623,10 +624,11 @@ public class GameCore : MonoBehaviour {
 						}
 						transform.parent = null;
 						distObject.text = ToFixed((transform.position.y - blackHole.position.y) / 10, 0).ToString();
-						float dist = Vector3.Distance(transform.position, orbitCenter.transform.position);
+						float dist = orbitCenter == null ? exitDistance : Vector3.Distance(transform.position, orbitCenter.transform.position);
 							// While the ship is still within exitDistance of the planet, its
 							// velocity is reset every step to forwardVelocity along its own up.
-							// Past that distance, it switches to free flight with gravity.
+							// Past that distance, or with no planet orbited yet, it switches to free
+							// flight with gravity.
 							if(dist < exitDistance == true) {
 							rigidbody.velocity = Vector3.zero;
 							rigidbody.AddRelativeForce(Vector3.up * forwardVelocity);
@@ -789,8 +791,11 @@ public class GameCore : MonoBehaviour {
 	
 		deadScore = (int)score;
 		
-		// Unlike FellDownGoBoom, this path leaves the ship rendered in place and does not update
-		// the NumDisplay values.
+		(lastDisplay.GetComponent(typeof(NumDisplay)) as NumDisplay).numToBeDisplayed = (int)score;
+		(bestDisplay.GetComponent(typeof(NumDisplay)) as NumDisplay).numToBeDisplayed = PlayerPrefs.GetInt("Traveled");
+		(rescDisplay.GetComponent(typeof(NumDisplay)) as NumDisplay).numToBeDisplayed = rescueScore;
+		(mostDisplay.GetComponent(typeof(NumDisplay)) as NumDisplay).numToBeDisplayed = PlayerPrefs.GetInt("Rescued");
+		// Unlike FellDownGoBoom, this path leaves the ship rendered in place.
 		gameState = 4;
 		Vector3 overPos = gameOverBack.transform.localPosition;
 		overPos.x = 0;

@@ -11,7 +11,7 @@ public class NumDisplay : MonoBehaviour
 	public GameObject numDispFour;
 	public GameObject numDispFive;
 	public int numToBeDisplayed;
-	private int lastVar = 1;
+	private int lastVar = -1;
 
 	public NumDisplay()
 	{
@@ -26,7 +26,8 @@ public class NumDisplay : MonoBehaviour
 		{
 			numToBeDisplayed = 99999;
 		}
-		// Redraws only on change; lastVar starts at 1 so an initial 0 still draws.
+		// Redraws only on change; lastVar starts at -1, below any number shown, so the first
+		// value always draws.
 		if (lastVar != numToBeDisplayed)
 		{
 			ResetCount();

@@ -100,15 +100,14 @@ public class SegmentBuilder : MonoBehaviour
 						Vector4 placed = (Vector4)placedWells[j];
 						Vector3 placedPos = new Vector3(placed.x, placed.y, placed.z);
 						float baseDist = 4.5f;
-						// This overwrites minDist for later checks in the loop, so the result can
-						// depend on which placed wells come first.
+						// The placed well's own spacing; the larger of the two wells' spacings holds.
 						if (placed.w == 1)
 						{
-							minDist = 5f;
+							baseDist = 5f;
 						}
 						else if (placed.w == 2)
 						{
-							minDist = 9f;
+							baseDist = 9f;
 						}
 						float neededDist = Mathf.Max(minDist, baseDist);
 						float dist = Vector3.Distance(spawnPos, placedPos);

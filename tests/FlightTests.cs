@@ -98,6 +98,17 @@ public class FlightTests
 	}
 
 	[Fact]
+	public void ReleasingSpaceBeforeAnyOrbitLeavesTheShipFlyingFree()
+	{
+		Launched();
+		Frames(2);
+		Input.Release("space");
+		Frames(1);
+		Assert.Equal(2, GameCore.inOrbit);
+		Assert.True(Until(() => GameCore.inOrbit == 0, 3));
+	}
+
+	[Fact]
 	public void LeaveOrbitActsOnlyOnce()
 	{
 		Orbiting();

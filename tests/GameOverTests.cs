@@ -36,7 +36,7 @@ public class GameOverTests
 	}
 
 	[Fact]
-	public void BestsAreStoredOnlyWhenBeatenAndOutOfBoundsLeavesTheDisplays()
+	public void BestsAreStoredOnlyWhenBeatenAndOutOfBoundsShowsThem()
 	{
 		Falling(50, 9);
 		Assert.Equal((50, 9), (PlayerPrefs.GetInt("Traveled"), PlayerPrefs.GetInt("Rescued")));
@@ -49,7 +49,7 @@ public class GameOverTests
 		Assert.True(ship.GetComponent<Renderer>().enabled);
 		Assert.Equal(17, ship.transform.position.x, 0);
 		Assert.Equal(12, PlayerPrefs.GetInt("Traveled"));
-		Assert.Equal("    0", Scenes.Shown(Scenes.displays[0]));
+		Assert.Equal(new[] { "   12", "   12", "    0", "    0" }, Shown());
 		Assert.Equal((0f, 24f), (X("GameOver"), X("Launch")));
 	}
 

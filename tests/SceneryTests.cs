@@ -64,7 +64,7 @@ public class SceneryTests
 	[Fact]
 	public void SegmentBuilderPlacesSpacedWellsOnItsGrid()
 	{
-		Clean();
+		Clean(3);
 		SegmentBuilder builder = Scenes.Make("Segment").AddComponent<SegmentBuilder>();
 		builder.debugText = Scenes.Make("Debug").AddComponent<TextMesh>();
 		builder.spawnHoriz = new[] { -5, 0, 5 }.Select(x => Scenes.Make("Column", null, null, x, 0).transform).ToArray();
@@ -76,7 +76,8 @@ public class SceneryTests
 		int tries = builder.debugText.text.Split("dud =").Length - 1;
 		Assert.InRange(wells.Length, 1, tries - 1);
 		foreach (GameObject well in wells) {
-			Assert.All(wells.Where(other => other != well), other => Assert.True(Vector3.Distance(well.transform.position, other.transform.position) >= 4.5f));
+			// The largest wells keep 9 from any other, whatever kinds were placed before them.
+			Assert.All(wells.Where(other => other != well), other => Assert.True(Vector3.Distance(well.transform.position, other.transform.position) >= (well.name == "Well2" ? 9 : 4.5f)));
 			Assert.InRange(well.transform.position.y, -1.25f, 36.25f);
 			Assert.InRange(well.transform.position.x, -7, 7);
 		}
